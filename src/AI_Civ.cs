@@ -64,7 +64,7 @@ public class AI_Civ : MonoBehaviour {
 		if (armed){
 			GameObject atk;
 			atk = Resources.Load<GameObject>("Meh_1");
-			GameObject obj = (GameObject) Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
+			Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
 				armed = false;
 		}
 	}

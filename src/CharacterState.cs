@@ -86,15 +86,15 @@ public class CharacterState : MonoBehaviour {
 			if( rand == 0 ){
 				GameObject atk;
 				atk = Resources.Load<GameObject>("Weapon_1");
-				GameObject obj = (GameObject) Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
+				Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
 			} else if( rand == 1 ) {
 				GameObject atk;
 				atk = Resources.Load<GameObject>("Weapon_2");
-				GameObject obj = (GameObject) Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
+				Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
 			} else {
 				GameObject atk;
 				atk = Resources.Load<GameObject>("Weapon_3");
-				GameObject obj = (GameObject) Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
+				Object.Instantiate(atk, transform.position + transform.up, transform.rotation);
 			}
 
 			clear_spotlights();
