@@ -110,7 +110,7 @@ public class CharacterState : MonoBehaviour {
 
 		GameObject[] objectArray = GameObject.FindGameObjectsWithTag("Spotlight");
 		foreach (GameObject obj in objectArray) {
-			Destroy(obj.gameObject);
+			Destroy(obj);
 		}
 
 		damage_current = 0;

@@ -90,7 +90,6 @@ namespace UnityEngine {
 		public Transform transform;
 		public List<Component> components = new List<Component>();
 		public GameObject(string name) { this.name = name; transform = new Transform { gameObject = this }; scene.Add(this); }
-		public GameObject gameObject => this;
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T AddComponent<T>() where T : Component, new() { var c = new T { gameObject = this }; components.Add(c); return c; }
 		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
